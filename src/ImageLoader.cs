@@ -92,6 +92,11 @@ public class ImageLoader : MonoBehaviour
 		this.enabled=false;
 	}
 	
+	Rect closeRect()
+	{
+		return new Rect(closeButtonIsLeftSide?Screen.width/12:Screen.width-(Screen.width/12),10,Screen.width/15,Screen.width/15);
+	}
+	
 	void Update ()
 	{
 		if(Input.GetMouseButtonUp(0))
@@ -107,7 +112,7 @@ public class ImageLoader : MonoBehaviour
 		if ( menuImg && menuImg.GetComponent<GUITexture>())
 		{
 			
-			if(menuImg.GetComponent<GUITexture>().GetScreenRect().Contains(position))
+			if(menuImg.GetComponent<GUITexture>().GetScreenRect().Contains(position) && !closeRect().Contains(new Vector2(position.x,Screen.height-position.y)))
 			{
 				if(GameConfigs.menuAdClickLink.Length>2)
 				{
