@@ -1,6 +1,5 @@
 // Plays Unity's part: builds what the game's scenes hold, runs the stand-in's frame loop, then presses the menu's buttons.
 // Usage: dotnet run --project example [menu-ad config URL]
-using System;
 using UnityEngine;
 
 var splash = new GameObject();
@@ -17,7 +16,7 @@ Engine.Run(4);
 
 configs.ShowAd();
 configs.ShowAd();
-try { configs.showOurAd(); } catch (Exception e) { Debug.Log("showOurAd: " + e.Message); }
+configs.showOurAd();
 Engine.Run(1);
 Engine.Click(Screen.width / 2, Screen.height / 2);
 configs.ShowMoreGames();

@@ -98,7 +98,7 @@ public class GameConfigs : MonoBehaviour
 	
 	public void showOurAd()
 	{
-		if(Application.internetReachability != NetworkReachability.NotReachable  && PlayerPrefs.GetInt("NoAdsBuy")!=1)
+		if(MenuAdValue!=null && Application.internetReachability != NetworkReachability.NotReachable  && PlayerPrefs.GetInt("NoAdsBuy")!=1)
 		{
 			if(ourad==0){
 				ourad=2;

@@ -68,7 +68,7 @@ public class GameTests
 	[Fact]
 	public void AConfigThatFailsIsLoggedAndTheMenuStillLoads()
 	{
-		StartUp(config: "missing.xml");
+		StartUp(config: "missing.xml").showOurAd();
 		Assert.Contains("Unity XMl S3 ERROR111", Log);
 		Assert.Contains("LoadLevel MenuNew", Log);
 	}
@@ -107,11 +107,12 @@ public class GameTests
 	[Fact]
 	public void TheCloseButtonRemovesTheMenuAd()
 	{
-		var configs = StartUp(link: "");
+		var configs = StartUp();
 		configs.showOurAd();
 		Engine.Run(0.2f);
 		Engine.Click(Screen.width - Screen.width / 15, Screen.height - 20);
 		Assert.False(ImageLoader.mee.enabled);
+		Assert.Equal(0, Opened());
 	}
 
 	[Fact]
