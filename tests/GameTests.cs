@@ -20,10 +20,10 @@ public class GameTests
 		System.Console.SetOut(log);
 	}
 
-	GameConfigs StartUp(bool portrait = true, string config = "ads.xml", string link = "https://ad.link")
+	GameConfigs StartUp(bool portrait = true, string config = "ads.xml")
 	{
 		File.WriteAllText(dir + "/portrait.png", "");
-		File.WriteAllText(dir + "/ads.xml", $"<gameconfigs><mpad need='true' portrait='file://{dir}/portrait.png' landscape='file://{dir}/none.png' linkto='{link}'/><g16 st='1_0'/></gameconfigs>");
+		File.WriteAllText(dir + "/ads.xml", $"<gameconfigs><mpad need='true' portrait='file://{dir}/portrait.png' landscape='file://{dir}/none.png' linkto='https://ad.link'/><g16 st='1_0'/></gameconfigs>");
 		var startUp = new GameObject();
 		var configs = startUp.AddComponent<GameConfigs>();
 		configs.xmlPaths3 = "file://" + dir + "/" + config;
