@@ -26,23 +26,23 @@ public class ImageLoader : MonoBehaviour
 	{
 		enabled=true;
 		
-		int dropZeroVal;
-		int.TryParse(menuAdVal,out dropZeroVal);
-		if(dropZeroVal == 1 && imageToLoad!= null && imageToLoad.Length>2)
+		int menuAdOn;
+		int.TryParse(menuAdVal,out menuAdOn);
+		if(menuAdOn == 1 && imageToLoad!= null && imageToLoad.Length>2)
 		{
 			StartCoroutine(LoadImage(imageToLoad));
 		}
 		
 	}
 	
-	IEnumerator LoadImage(string imgg)
+	IEnumerator LoadImage(string imageUrl)
 	{
 		
 		
 		isShowingMenuAd = true;
 		
 		
-		www2 = new WWW (imgg);
+		www2 = new WWW (imageUrl);
 		
 		yield return www2;
 
@@ -74,19 +74,19 @@ public class ImageLoader : MonoBehaviour
 			if(GUI.Button(new Rect(Screen.width-(Screen.width/12),10,Screen.width/15,Screen.width/15),"",closeBtn))
 			{
 				
-				menuClickFun();
+				closeMenuAd();
 			}
 		}
         if (menuImg != null && closeButtonIsLeftSide  ) {
 			if(GUI.Button(new Rect(Screen.width/12,10,Screen.width/15,Screen.width/15),"",closeBtn))
 			{
 				
-				menuClickFun();
+				closeMenuAd();
 			}
         }
 	}
 	
-	void menuClickFun()
+	void closeMenuAd()
 	{
 		Destroy(menuImg);
 		this.enabled=false;
@@ -101,12 +101,12 @@ public class ImageLoader : MonoBehaviour
 	{
 		if(Input.GetMouseButtonUp(0))
 		{
-			MovementControl(Input.mousePosition);
+			menuAdTapped(Input.mousePosition);
 		}
 	}
 	
 	
-	void  MovementControl (Vector2 position)
+	void  menuAdTapped (Vector2 position)
 	{
 		Debug.Log("printing in moment control");
 		if ( menuImg && menuImg.GetComponent<GUITexture>())
