@@ -66,23 +66,23 @@ public class GameConfigs : MonoBehaviour
 		xmlDoc = new XmlDocument();
 		xmlDoc.XmlResolver = null;
 		xmlDoc.LoadXml(wwwtext);
-		XmlNode allConfigs = (xmlDoc).SelectNodes("gameconfigs/mpad")[0];
-		if((allConfigs.Attributes.GetNamedItem("need").Value) == "true")
+		XmlNode menuAdConfig = xmlDoc.SelectNodes("gameconfigs/mpad")[0];
+		if(menuAdConfig.Attributes.GetNamedItem("need").Value == "true")
 		{
 			if(ImageLoader.mee.isPortraitGame)
 			{
-				menuAdImgPath = allConfigs.Attributes.GetNamedItem("portrait").Value;
+				menuAdImgPath = menuAdConfig.Attributes.GetNamedItem("portrait").Value;
 			}
 			else
 			{
-				menuAdImgPath = allConfigs.Attributes.GetNamedItem("landscape").Value;
+				menuAdImgPath = menuAdConfig.Attributes.GetNamedItem("landscape").Value;
 			}
 			needMenuAd = true;
-			menuAdClickLink=allConfigs.Attributes.GetNamedItem("linkto").Value;
+			menuAdClickLink=menuAdConfig.Attributes.GetNamedItem("linkto").Value;
 			print("menu link to "+menuAdClickLink);
 		}
 		print("menu link to a ");
-		XmlNode gameConfigs = (xmlDoc).SelectNodes("gameconfigs/g"+gameXML_ID)[0];
+		XmlNode gameConfigs = xmlDoc.SelectNodes("gameconfigs/g"+gameXML_ID)[0];
 		MenuAdValue=gameConfigs.Attributes.GetNamedItem("st").Value.Split('_');
 		if(!needMenuAd)
 		{
